@@ -31,7 +31,7 @@ public class EnemyMovement : MonoBehaviour {
 	}
 
 	public string GetDistance(){
-		return "";
+		return Distance+string.Empty;
 	}
 		
 	void Update () {

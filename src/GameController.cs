@@ -36,7 +36,7 @@ public class GameController : MonoBehaviour {
 
     private void Awake()
     {
-        Gun weapon= GameObject.Find("Weapon_AssultRifle01").GetComponent<Gun>();
+        gun= GameObject.Find("Weapon_AssultRifle01").GetComponent<Gun>();
         Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
         Object[] enemy = FindObjectsOfType(typeof(Enemy));
         EnemyInLevel=enemy.Length;

@@ -8,6 +8,7 @@ public class MenuController : MonoBehaviour {
 
     void Start()
     {
+        LevelSceneSettings();
     }
     private void LevelSceneSettings()
     {

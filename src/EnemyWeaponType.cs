@@ -1,0 +1,4 @@
+public enum EnemyWeaponType {
+	Weapon_AssultRifle01,
+	Weapon_AssultRifle02
+}

@@ -14,6 +14,7 @@ public static class Scenes
 	{
 		Register();
 		Host.Load(0);
+		Host.Frame();
 		Console.WriteLine(Screen());
 		for (string line; (line = Console.ReadLine()) != null;)
 		{
@@ -45,6 +46,8 @@ public static class Scenes
 		else
 		{
 			(GameObject.Find("GameController") ?? GameObject.Find("MenuController"))?.SendMessage(name, number is float n ? (int)n : null);
+			// The click's frame, then the one that shows its result (a scene loaded at the end of the first).
+			Host.Frame();
 			Host.Frame();
 		}
 	}
@@ -54,7 +57,7 @@ public static class Scenes
 		var shown = new List<string> { Host.Scenes[Application.loadedLevel].name };
 		shown.AddRange(Object.FindObjectsOfType(typeof(Text)).Cast<Text>().Select(t => t.text).Distinct());
 		shown.AddRange(Object.FindObjectsOfType(typeof(Slider)).Cast<Slider>().Select(s => "Health " + s.value.ToString("0.00")));
-		shown.AddRange(Object.FindObjectsOfType(typeof(Transform)).Select(t => t.name).Where(n => n.EndsWith("Button") || n.EndsWith("Panel")));
+		shown.AddRange(Object.FindObjectsOfType(typeof(Transform)).Select(t => t.name).Where(n => n.EndsWith("Button") || n.Contains("Panel")));
 		var eye = Camera.main?.transform;
 		foreach (Enemy enemy in eye == null ? new Object[0] : Object.FindObjectsOfType(typeof(Enemy)))
 		{

@@ -61,7 +61,7 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			components.Add(c);
-			Host.Wake(this);
+			if (c is MonoBehaviour) Host.Wake(this);
 			return c;
 		}
 

@@ -30,8 +30,6 @@ namespace UnityEngine
 
 		public static float Angle(Vector3 from, Vector3 to) =>
 			MathF.Acos(Math.Clamp(Dot(from.normalized, to.normalized), -1f, 1f)) * 180 / MathF.PI;
-
-		public override string ToString() => $"({x:0.0}, {y:0.0}, {z:0.0})";
 	}
 
 	public struct Quaternion

@@ -40,9 +40,12 @@ public static class Scenes
 	/// <summary>A button's click (its method name and number), `wait S` seconds of frames, or `turn D` degrees of the player's aim.</summary>
 	public static void Command(string name, float? number = null)
 	{
-		var player = GameObject.Find("Player");
 		if (name == "wait") Host.Run(number ?? 1);
-		else if (name == "turn") player?.transform.localRotation = Quaternion.AngleAxis(number ?? 0, Vector3.up) * player.transform.localRotation;
+		else if (name == "turn")
+		{
+			var aim = GameObject.Find("Player")?.transform;
+			aim?.localRotation = Quaternion.AngleAxis(number ?? 0, Vector3.up) * aim.localRotation;
+		}
 		else
 		{
 			(GameObject.Find("GameController") ?? GameObject.Find("MenuController"))?.SendMessage(name, number is float n ? (int)n : null);

@@ -167,6 +167,7 @@ public class Enemy : Health {
 	}
 
 	public void Attack(){
+		if(isDead) return;
 		playerHealth.ApplyDamage(10f);
 		audioSource.PlayOneShot(shots[Random.Range(0,shots.Length)]);
 	}
@@ -180,7 +181,7 @@ public class Enemy : Health {
 
 	/// <summary>
 	/// The isDead guard makes the death sequence run once, even though Health calls Death on every
-	/// hit taken at zero health.
+	/// hit taken at zero health or below.
 	/// </summary>
 	public override void Death(){
 		if(!isDead){

@@ -39,8 +39,8 @@ public class EnemyShooting : MonoBehaviour {
 
 		yield return new WaitForSeconds(1f);
 		Shotting();
-		// The aiming pose is cleared only when firing is off and the player is also out of sight.
-		if(!CanFire && !eyes.PlayerInVision){
+		// The aiming pose is cleared when firing is off or the player is out of sight.
+		if(!CanFire || !eyes.PlayerInVision){
 			animation.SetBool("Shoot_b",false);
 			animation.SetFloat("Head_Horizontal_f",0);
 			animation.SetFloat("Body_Horizontal_f",0);

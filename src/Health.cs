@@ -7,13 +7,11 @@ public class Health : MonoBehaviour {
 	 
 	public virtual void ApplyDamage (float damage){
 
-		// Damage taken at zero or below triggers Death and subtracts nothing, so the hit that
-		// takes health to zero does not kill yet.
+		// The hit that takes health to zero or below triggers Death.
+		health-=damage;
 		if(health<=0){
 			Death();
-			return;
 		}
-		health-=damage;
 	}
 
 	public virtual void Death(){

@@ -136,6 +136,11 @@ public class JobTests
 		float before = Player.health;
 		Host.Run(2);
 		Assert.Equal(40, before - Player.health);
+		enemies[1].ApplyDamage(100);
+		enemies[2].ApplyDamage(100);
+		before = Player.health;
+		Host.Run(2);
+		Assert.Equal(before, Player.health);
 	}
 
 	[Fact]
@@ -253,17 +258,16 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Health_takes_damage_dies_at_the_hit_taken_with_none_left_and_heals_only_alive()
+	public void Health_takes_damage_dies_at_the_hit_that_takes_it_to_zero_and_heals_only_alive()
 	{
 		var health = new GameObject("Someone").AddComponent<Health>();
 		health.ApplyDamage(60);
 		health.GetHeal(10);
 		Assert.Equal(50, health.health);
-		health.ApplyDamage(50);
+		health.ApplyDamage(40);
 		Assert.False(health.isDead);
 		health.ApplyDamage(10);
 		Assert.True(health.isDead);
-		Assert.Equal(0, health.health);
 		health.GetHeal(10);
 		Assert.Equal(0, health.health);
 	}

@@ -181,7 +181,7 @@ public class Enemy : Health {
 
 	/// <summary>
 	/// The isDead guard makes the death sequence run once, even though Health calls Death on every
-	/// hit taken at zero health or below.
+	/// hit that leaves health at zero or below.
 	/// </summary>
 	public override void Death(){
 		if(!isDead){

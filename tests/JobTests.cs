@@ -268,6 +268,7 @@ public class JobTests
 		Assert.False(health.isDead);
 		health.ApplyDamage(10);
 		Assert.True(health.isDead);
+		Assert.Equal(0, health.health);
 		health.GetHeal(10);
 		Assert.Equal(0, health.health);
 	}

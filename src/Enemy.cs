@@ -85,9 +85,7 @@ public class Enemy : Health {
 			BodyCol=Body.GetComponent<BoxCollider>();
 		}
 		// Only the X extent is overridden to 1; the collider's existing Y and Z sizes are kept.
-		Vector3 sizeBase=new Vector3(BodyCol.size.x,BodyCol.size.y,BodyCol.size.z);
-
-		BodyCol.size=new Vector3(1,sizeBase.y,sizeBase.z);
+		BodyCol.size=new Vector3(1,BodyCol.size.y,BodyCol.size.z);
 	}
 
 	/// <summary>

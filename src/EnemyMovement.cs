@@ -78,8 +78,8 @@ public class EnemyMovement : MonoBehaviour {
 		// The ragdoll prefab is looked up by the prefab name without the "(Clone)" suffix Unity
 		// adds to instances.
 		string str=gameObject.name.Replace("(Clone)",string.Empty);
-		GameObject rag =Instantiate
-			(Resources.Load("Prefabs/Zombie_dead/"+str), transform.position, transform.rotation) as GameObject;
+		Instantiate
+			(Resources.Load("Prefabs/Zombie_dead/"+str), transform.position, transform.rotation);
 	}
 
 }

@@ -40,7 +40,7 @@ public class EnemySpawner : MonoBehaviour {
 				
 				int index=Random.Range(0,EnemyPrefab.Length);
 				GameObject personInstance = Instantiate(EnemyPrefab[index],obj.transform.position,Quaternion.identity) as GameObject;
-				Enemy p=(Enemy)personInstance.AddComponent<Enemy>();
+				personInstance.AddComponent<Enemy>();
 					
 				counter++;
 				timer=3.0f;

@@ -37,9 +37,8 @@ public class GameController : MonoBehaviour {
     private void Awake()
     {
         gun= GameObject.Find("Weapon_AssultRifle01").GetComponent<Gun>();
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
-        Object[] enemy = FindObjectsOfType(typeof(Enemy));
-        EnemyInLevel=enemy.Length;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
+        EnemyInLevel=FindObjectsOfType(typeof(Enemy)).Length;
         Time.timeScale = 1;
         AdHelper = GetComponent<ShowAd>();
         Player=GameObject.Find("Player");
@@ -65,8 +64,7 @@ public class GameController : MonoBehaviour {
         EnemyStatusShadowText.text=EnemyStatusText.text="Enemy Left: "+EnemyInLevel;
         // The count is taken again each frame, so enemies that are still dying but not yet
         // destroyed still count.
-        object[] enemy = FindObjectsOfType(typeof(Enemy));
-        EnemyInLevel = enemy.Length;
+        EnemyInLevel = FindObjectsOfType(typeof(Enemy)).Length;
         
     }
 
@@ -180,8 +178,7 @@ public class GameController : MonoBehaviour {
             BackButton.SetActive(true);
             PauseButton.SetActive(false);
             // The pause interstitial is shown only about half the time.
-            int rand_var=Random.Range(0,2);
-            if(rand_var==0)
+            if(Random.Range(0,2)==0)
                 AdHelper.ShowUnityInterstitial();
         }
     }

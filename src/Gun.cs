@@ -38,7 +38,6 @@ public class Gun : MonoBehaviour
             if(Ammo > 0 && CanFire)
             {
                 RaycastHit hit;
-                Camera main = Camera.main;
                 if(Physics.Raycast(cam.position, cam.TransformDirection(new Vector3(0, 0, 1)),
                                    out hit,10000))
                 {

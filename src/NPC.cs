@@ -100,8 +100,7 @@ public class NPC : MonoBehaviour
             minBoundsPoint = Vector3.one*float.PositiveInfinity;
             maxBoundsPoint = -minBoundsPoint;
 
-            var navP = NavMesh.CalculateTriangulation();
-            foreach (var v in navP.vertices)
+            foreach (var v in NavMesh.CalculateTriangulation().vertices)
             {
                 if (minBoundsPoint.x > v.x) minBoundsPoint = new Vector3(v.x, minBoundsPoint.y, minBoundsPoint.z);
                 if (minBoundsPoint.y > v.y) minBoundsPoint = new Vector3(minBoundsPoint.x, v.y, minBoundsPoint.z);

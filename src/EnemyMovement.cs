@@ -77,9 +77,9 @@ public class EnemyMovement : MonoBehaviour {
 		
 		// The ragdoll prefab is looked up by the prefab name without the "(Clone)" suffix Unity
 		// adds to instances.
-		string str=gameObject.name.Replace("(Clone)",string.Empty);
+		string prefabName=gameObject.name.Replace("(Clone)",string.Empty);
 		Instantiate
-			(Resources.Load("Prefabs/Zombie_dead/"+str), transform.position, transform.rotation);
+			(Resources.Load("Prefabs/Zombie_dead/"+prefabName), transform.position, transform.rotation);
 	}
 
 }

@@ -12,13 +12,13 @@ public class EnemyShooting : MonoBehaviour {
 	//Condition
 	bool weaponCooled=true;
 
-	private Animator animation;
+	private Animator animator;
 
 	void Start(){
 		Player=GameObject.Find("Player");
 		playerHealth=Player.GetComponent<PlayerHealth>();
 		eyes=GetComponentInChildren<TPSA_AI_Eyes>();
-		animation=GetComponentInChildren<Animator>(); 
+		animator=GetComponentInChildren<Animator>(); 
 		CanFire=true;
 		weaponCooled=true;
 	}
@@ -33,17 +33,17 @@ public class EnemyShooting : MonoBehaviour {
 		weaponCooled=false;
 
 		//animation
-		animation.SetBool("Shoot_b",true);
-		animation.SetFloat("Head_Horizontal_f",-0.5f);
-		animation.SetFloat("Body_Horizontal_f",0.5f);
+		animator.SetBool("Shoot_b",true);
+		animator.SetFloat("Head_Horizontal_f",-0.5f);
+		animator.SetFloat("Body_Horizontal_f",0.5f);
 
 		yield return new WaitForSeconds(1f);
 		Shotting();
 		// The aiming pose is cleared when firing is off or the player is out of sight.
 		if(!CanFire || !eyes.PlayerInVision){
-			animation.SetBool("Shoot_b",false);
-			animation.SetFloat("Head_Horizontal_f",0);
-			animation.SetFloat("Body_Horizontal_f",0);
+			animator.SetBool("Shoot_b",false);
+			animator.SetFloat("Head_Horizontal_f",0);
+			animator.SetFloat("Body_Horizontal_f",0);
 		}
 		weaponCooled=true;
 	}

@@ -11,7 +11,7 @@ public class WeaponSelector : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Sent by GameController.ChangeWeapon: shows weapon n, hides the others and makes it the one that fires.
+	/// Sent by GameController.ChangeWeapon: shows that weapon, hides the others and makes it the one that fires.
 	/// </summary>
 	void SetWeapon(int number){
 		for(int i=0; i<transform.childCount; i++){

@@ -38,7 +38,7 @@ public class Gun : MonoBehaviour
             if(Ammo > 0 && CanFire)
             {
                 RaycastHit hit;
-                if(Physics.Raycast(cam.position, cam.TransformDirection(new Vector3(0, 0, 1)),
+                if(Physics.Raycast(cam.position, cam.TransformDirection(Vector3.forward),
                                    out hit,10000))
                 {
                     Attack(hit);
@@ -78,7 +78,7 @@ public class Gun : MonoBehaviour
             StartCoroutine("DelayedShot", 0f);
             
             if(hit.collider.tag=="Enemy"){
-                Debug.DrawRay(cam.position, cam.TransformDirection(new Vector3(0, 0, 1)) * 10000, Color.red);
+                Debug.DrawRay(cam.position, cam.TransformDirection(Vector3.forward) * 10000, Color.red);
                 Debug.Log(hit.collider.name);
                 // This assumes every collider tagged "Enemy" has an Enemy component on one of its
                 // parents.

@@ -33,7 +33,7 @@ public class HealthWidget : MonoBehaviour {
         animator.enabled=false;
 
         RectTransform rt=Live_icon.GetComponent<RectTransform>();
-        rt.localScale=new Vector3(1f,1f,1f);
+        rt.localScale=Vector3.one;
 	}
 
 	void Update () {

@@ -160,7 +160,7 @@ namespace UnityEngine
 			set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
 		}
 
-		public Vector3 forward => rotation * new Vector3(0, 0, 1);
+		public Vector3 forward => rotation * Vector3.forward;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();

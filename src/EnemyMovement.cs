@@ -31,7 +31,7 @@ public class EnemyMovement : MonoBehaviour {
 	}
 
 	public string GetDistance(){
-		return Distance+string.Empty;
+		return Distance.ToString();
 	}
 		
 	void Update () {

@@ -60,7 +60,7 @@ public class Gun : MonoBehaviour
             Reload();
         }
 
-        AmmoLabel.SendMessage("AmmoInfo",Ammo+string.Empty);
+        AmmoLabel.SendMessage("AmmoInfo",Ammo.ToString());
     }
 
     IEnumerator DelayedShot(float delay) {

@@ -1,4 +1,4 @@
-// One test a job of the game, played through the example's scenes and frames.
+// Tests of the game, played through the example's scenes and frames.
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -8,9 +8,9 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests
+public class GameTests
 {
-	public JobTests()
+	public GameTests()
 	{
 		Host.PrefsFile = Path.GetTempFileName();
 		Random.InitState(1);
